@@ -119,12 +119,10 @@ public class AchievementManager : MonoBehaviour {
 			if (!ach.isCompleted())
 			{
 				print("Achievement" + ach.id + " has not been completed");
-				//incremental achievements send their progress, single step achievements are unlocked
+				//incremental achievements send their progress, single step achievements wait until completed
 				if (ach.goal != 1){
 					// getDiff consumes the pending gain, so each unit of progress is sent once.
 					GooglePlayManager.Instance.IncrementAchievement(ach.name,ach.getDiff());}
-				else{
-					GooglePlayManager.Instance.UnlockAchievement(ach.name);}				
 			}
 			else if (!ach.submitted)
 			{

@@ -91,17 +91,15 @@ public class Grenade : MonoBehaviour
                     script.TakeHit();
                 }
             }
+        }
 
-            // This check sits inside the enemy loop, so a player in range takes one hit for each
-            // enemy counted, and none when the list is empty.
-            if (collider2d.IsTouching(playerCollider))
+        if (collider2d.IsTouching(playerCollider))
+        {
+            IDamageable script = playerCollider.GetComponent<IDamageable>();
+            if (script != null)
             {
-                IDamageable script = playerCollider.GetComponent<IDamageable>();
-                if (script != null)
-                {
-                    script.TakeHit();
-                    player.UpdateHealthBar();
-                }
+                script.TakeHit();
+                player.UpdateHealthBar();
             }
         }
 
@@ -126,11 +124,7 @@ public class Grenade : MonoBehaviour
         return objs.ToArray();
     }
 
-    /// <summary>
-    /// Unity's collision callback is named OnCollisionEnter2D, so this method is never called by
-    /// the engine.
-    /// </summary>
-    private void OnCollision2D(Collision2D col)
+    private void OnCollisionEnter2D(Collision2D col)
     {
         body2d.velocity = Vector2.zero;
     }

@@ -143,6 +143,9 @@ public class MenuScriptRefactor : MonoBehaviour
 
 		StartCoroutine (WaitForTap ());
 
+		if (!PlayerPrefs.HasKey ("Tutorial Gold"))
+			StartCoroutine (GetGold ());
+
 		menuLogo.SetActive (false);
 		menuUI.SetActive (false);
 	}

@@ -41,9 +41,9 @@ public class PlayerController : Character
         {
 	        if (!PlayerPrefs.HasKey("Gold"))
 	        {
-		        // On first launch the stored value is written, but the gold field keeps its
-		        // default until the next launch reads it back.
-		        PlayerPrefs.SetInt("Gold", 999888777);
+		        // On first launch the field's starting gold is stored, as the other keys store
+		        // their starting values.
+		        PlayerPrefs.SetInt("Gold", gold);
 	        }
 	        else
 	        {

@@ -50,6 +50,7 @@ public class PlayerMovement : MonoBehaviour
     void Start()
     {
         controller = GetComponent<PlayerController>();
+        ach = GameObject.Find("Achievement Manager(Clone)").GetComponent<AchievementManager>();
         velocity = transform.position;
         SetIdleAnimation();
         knifing = false;

@@ -1,0 +1,12 @@
+/// <summary>
+/// Values of the animators' "AnimState" parameter; some scripts pass the same values as plain
+/// numbers.
+/// </summary>
+public enum AnimState
+{
+    IDLE = 0,
+    WALKING = 1,
+    TAKING_DAMAGE = 2,
+    DIEING = 3,
+    ATTACKING = 4
+}
