@@ -19,7 +19,6 @@ public static class Scene
 		Button("Menu Settings Button", menuUI);
 		Button("Menu Store Button", menuUI);
 		Text tapText = Label("Tap Text", menuUI, "Tap to start");
-		Animation("Tap Hand", menuUI, "hand", 4, true);
 
 		GameObject settingsUI = Make("Settings UI", canvas, active: false);
 		Button("Start Tutorial", settingsUI);
@@ -84,10 +83,9 @@ public static class Scene
 		GameObject cameraObject = Make("Main Camera", player.transform, 0, 12, -10);
 		cameraObject.tag = "MainCamera";
 		cameraObject.AddComponent<Camera>().orthographicSize = 20;
-		GameObject menuLogo = Make("Menu Logo", cameraObject.transform, 0, 8, 10);
-		menuLogo.AddComponent<SpriteRenderer>().sprite = new Sprite("logo", 20, 6);
-		XScaleModifayer logoScale = menuLogo.AddComponent<XScaleModifayer>();
-		logoScale.XMaxSize = 40;
+		GameObject menuLogo = Animation("Menu Logo", cameraObject, "logo", 4, true).gameObject;
+		menuLogo.transform.localPosition = new Vector3(0, 8, 10);
+		menuLogo.AddComponent<XScaleModifayer>().XMaxSize = 40;
 
 		PlayerController controller = player.AddComponent<PlayerController>();
 		controller.startingHealth = 6;
@@ -403,9 +401,10 @@ public static class Scene
 
 	static UIAnimation Animation(string name, GameObject parent, string sprite, int frames, bool repeating)
 	{
-		UIAnimation animation = Picture(name, parent, sprite + " 0").gameObject.AddComponent<UIAnimation>();
-		animation.sprites = Sprites(sprite, 0, frames);
+		UIAnimation animation = Picture(name, parent, "").gameObject.AddComponent<UIAnimation>();
+		animation.sprites = Enumerable.Range(0, frames).Select(i => new Sprite(sprite + " " + i, 20, 6)).ToArray();
 		animation.repeating = repeating;
+		animation.GetComponent<Image>().sprite = animation.sprites[0];
 		return animation;
 	}
 }

@@ -146,13 +146,14 @@ public static class IOSNativePopUpManager
 public static class PreviewScreenUtil
 {
 	/// <summary>
-	/// The object's sprite bounds in screen pixels, through the main camera.
+	/// The bounds of the object's sprite (or UI image) in screen pixels, through the main camera.
 	/// </summary>
 	public static Rect getObjectBounds(GameObject go)
 	{
 		Camera camera = Camera.main;
 		Vector3 scale = go.transform.lossyScale, offset = go.transform.position - camera.transform.position;
-		Vector2 size = go.GetComponent<SpriteRenderer>().sprite.size;
+		SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+		Vector2 size = sprite is null ? go.GetComponent<UnityEngine.UI.Image>().sprite.size : sprite.sprite.size;
 		float width = size.x * Math.Abs(scale.x) * camera.PixelsPerUnit, height = size.y * Math.Abs(scale.y) * camera.PixelsPerUnit;
 		return new Rect(Screen.width / 2f + offset.x * camera.PixelsPerUnit - width / 2, Screen.height / 2f + offset.y * camera.PixelsPerUnit - height / 2, width, height);
 	}
