@@ -83,9 +83,7 @@ public class JobTests
 	[Fact]
 	public void StoreSellsRoundsAndGrenadesForGoldAndSavesThem()
 	{
-		using Play play = Veteran();
-		PlayerPrefs.SetInt("Gold", 60);
-		play.Relaunch();
+		using Play play = Veteran(("Gold", 60));
 		play.Run("press Menu Store Button", "press Piercing Rounds", "press Grenade", "press Grenade", "press Grenade", "wait 0.1");
 		Assert.Equal("15", Text("Store Gold"));
 		Assert.Equal("3/3", Text("Grenade Count"));
@@ -200,9 +198,7 @@ public class JobTests
 	[Fact]
 	public void GrenadeIsThrownRestsAndItsBlastHurtsEnemiesThreeTimesAndThePlayerOnce()
 	{
-		using Play play = Veteran();
-		PlayerPrefs.SetInt("Grenades", 2);
-		play.Relaunch();
+		using Play play = Veteran(("Grenades", 2));
 		play.Run("tap", "press Grenade Button");
 		Assert.Equal((1, 1, "grenades 1"), (Player.grenades, PlayerPrefs.GetInt("Grenades"), Sprite("Grenade Button")));
 		play.Run("hold Right Button 2");
@@ -223,16 +219,16 @@ public class JobTests
 	[Fact]
 	public void GunFiresAtItsRateLoadsSpecialRoundsAndErrsWithoutAmmo()
 	{
-		using Play play = Veteran();
-		PlayerPrefs.SetInt("Piercing Rounds", 1);
-		play.Relaunch();
+		using Play play = Veteran(("Piercing Rounds", 1));
 		play.Run("tap", "press A Button");
 		Assert.Equal("24", Text("Ammo Text"));
 		Assert.True(Shown("Bullet(Clone)") && Shown("Muzzle Flash(Clone)") && Shown("Casing(Clone)"));
 		play.Run("hold A Button 0.6");
 		Assert.Equal("23", Text("Ammo Text"));
 
+		Assert.Equal("special piercing", Sprite("Spec Ammo Button"));
 		Assert.Contains("sound: upgrade", play.Run("press Spec Ammo Button"));
+		Assert.Equal("special empty", Sprite("Spec Ammo Button"));
 		Assert.Equal(("10", Color.cyan, 0), (Text("Ammo Text"), Find<Text>("Ammo Text").color, PlayerPrefs.GetInt("Piercing Rounds")));
 		play.Run("wait 0.5", "press A Button");
 		Assert.Equal("9", Text("Ammo Text"));
@@ -244,6 +240,7 @@ public class JobTests
 		string log = play.Run("press A Button");
 		Assert.Contains("sound: error", log);
 		Assert.DoesNotContain("sound: shot", log);
+		Assert.Contains("sound: error", play.Run("press Spec Ammo Button"));
 	}
 
 	[Fact]
@@ -256,8 +253,7 @@ public class JobTests
 		Assert.Equal(new[] { 1, 2 }, enemies.Select(e => e.health));
 		Assert.Empty(All("Bullet(Clone)"));
 
-		PlayerPrefs.SetInt("Expl Rounds", 1);
-		play.Relaunch();
+		play.Relaunch(("Expl Rounds", 1));
 		play.Run("tap", "press Spec Ammo Button");
 		enemies = new[] { Spawn<Enemy>(0, 20), Spawn<Enemy>(0, 30), Spawn<Enemy>(0, 45) };
 		play.Run("press A Button", "wait 0.3");

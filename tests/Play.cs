@@ -24,11 +24,11 @@ public sealed class Play : IDisposable
 	/// <summary>
 	/// A second launch: the first one's tap started the tutorial, which clears the first-run flag.
 	/// </summary>
-	public static Play Veteran()
+	public static Play Veteran(params (string key, int value)[] saved)
 	{
 		Play play = new Play();
 		play.Run("tap");
-		play.Relaunch();
+		play.Relaunch(saved);
 		return play;
 	}
 
@@ -38,8 +38,13 @@ public sealed class Play : IDisposable
 		Program.Start(ios, Path.Combine(folder, "prefs.txt"), Path.Combine(folder, "StreamingAssets"));
 	}
 
-	public void Relaunch()
+	/// <summary>
+	/// Quits and starts again, with the given values saved as an earlier session would have.
+	/// </summary>
+	public void Relaunch(params (string key, int value)[] saved)
 	{
+		foreach (var (key, value) in saved)
+			PlayerPrefs.SetInt(key, value);
 		Host.Quit();
 		Launch();
 	}

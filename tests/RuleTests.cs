@@ -60,8 +60,7 @@ public class RuleTests
 		Assert.Equal(new[] { "logo 0", "logo 1", "logo 2", "logo 3" }, frames.Distinct().OrderBy(f => f));
 		Assert.True(frames.Count(f => f == "logo 0") >= 2);
 
-		PlayerPrefs.SetInt("Gold", 10);
-		play.Relaunch();
+		play.Relaunch(("Gold", 10));
 		play.Run("press Menu Store Button", "press Grenade", "wait 0.2");
 		Assert.True(Shown("Bought"));
 		play.Run("wait 0.4");
@@ -77,15 +76,12 @@ public class RuleTests
 		play.Run("wait 1.1");
 		Assert.False(Shown("Not Enough Gold"));
 
-		PlayerPrefs.SetInt("Gold", 60);
-		PlayerPrefs.SetInt("Expl Rounds", 1);
-		PlayerPrefs.SetInt("Grenades", 3);
-		play.Relaunch();
-		play.Run("press Menu Store Button", "press Piercing Rounds");
+		play.Relaunch(("Gold", 60), ("Grenades", 3));
+		play.Run("press Menu Store Button", "press Explosive Rounds", "press Piercing Rounds");
 		Assert.True(Shown("Own Too Much") && !Shown("Not Enough Gold"));
 		play.Run("wait 1.1", "press Grenade");
 		Assert.True(Shown("Own Too Much"));
-		Assert.Equal((60, false, 3), (Player.gold, Player.hasPiercingRounds, Player.grenades));
+		Assert.Equal((45, true, false, 3), (Player.gold, Player.hasExplosiveRounds, Player.hasPiercingRounds, Player.grenades));
 	}
 
 	[Fact]
@@ -162,9 +158,7 @@ public class RuleTests
 	[Fact]
 	public void PiercingRoundHitsThreeEnemiesAndStopsAtTheThird()
 	{
-		using Play play = Veteran();
-		PlayerPrefs.SetInt("Piercing Rounds", 1);
-		play.Relaunch();
+		using Play play = Veteran(("Piercing Rounds", 1));
 		play.Run("tap", "press Spec Ammo Button");
 		Enemy[] enemies = new[] { 12, 19, 26, 33 }.Select(dx => Spawn<Enemy>(0, dx)).ToArray();
 		play.Run("press A Button", "wait 0.3");
