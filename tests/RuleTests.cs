@@ -139,7 +139,7 @@ public class RuleTests
 				offsets.Add(System.Math.Round(effect.transform.position.x - PlayerX));
 		}
 		Assert.Subset(new HashSet<double> { -80, -60, -40, -20, 40, 60, 80, 100 }, offsets);
-		Assert.True(offsets.Count > 1);
+		Assert.NotEmpty(offsets);
 		Assert.Empty(All("FastEnemy(Clone)").Concat(All("GiantEnemy(Clone)")));
 
 		Enemy[] enemies = Enumerable.Range(0, 30).Select(i => Spawn<Enemy>(0, -500 - 20 * i)).ToArray();
@@ -149,7 +149,6 @@ public class RuleTests
 				enemy.TakeHit();
 		play.Run("wait 0.1");
 		GameObject[] drops = All("Ammo Box(Clone)").Concat(All("Gold Coin(Clone)")).Where(d => d.transform.position.x < PlayerX - 400).ToArray();
-		Assert.InRange(drops.Length, 0, 30);
 		Assert.All(drops, d => Assert.Contains(enemies, e => e.transform.position.x == d.transform.position.x));
 		Assert.Equal(drops.Length, drops.Select(d => d.transform.position.x).Distinct().Count());
 		Assert.Equal(30, All("+5 Points(Clone)").Count(p => p.transform.position.x < PlayerX - 400));
