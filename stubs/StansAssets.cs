@@ -18,9 +18,7 @@ public class SA_Singleton<T> where T : SA_Singleton<T>, new()
 
 public enum GPConnectionState
 {
-	STATE_UNCONFIGURED,
 	STATE_DISCONNECTED,
-	STATE_CONNECTING,
 	STATE_CONNECTED
 }
 
@@ -52,7 +50,7 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 	internal static void Clear()
 	{
 		ActionConnectionResultReceived = null;
-		State = GPConnectionState.STATE_UNCONFIGURED;
+		State = GPConnectionState.STATE_DISCONNECTED;
 		Forget();
 	}
 }
@@ -95,8 +93,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 public enum AndroidDialogResult
 {
 	YES,
-	NO,
-	CLOSED
+	NO
 }
 
 public class AndroidDialog

@@ -42,13 +42,11 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider;
-
-		public GameObject gameObject => collider.gameObject;
 	}
 
 	public static class Physics2D
 	{
-		public static Vector2 gravity = new Vector2(0, -9.81f);
+		static readonly Vector2 gravity = new Vector2(0, -9.81f);
 		static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>(), overlaps = new HashSet<(Collider2D, Collider2D)>();
 
 		/// <summary>
