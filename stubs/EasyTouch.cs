@@ -29,25 +29,13 @@ public class ETCButton : MonoBehaviour
 public static class ETCInput
 {
 	static readonly Dictionary<string, (int first, int last)> holds = new Dictionary<string, (int, int)>();
-	static readonly Dictionary<string, bool> seen = new Dictionary<string, bool>();
-	static int seenFrame;
 
 	/// <summary>
 	/// The host holds the button down for the next frames: down on the first, held on each.
 	/// </summary>
 	public static void Hold(string name, int frames) => holds[name] = (Time.frameCount + 1, Time.frameCount + frames);
 
-	public static bool OnScreen(string name)
-	{
-		if (seenFrame != Time.frameCount)
-		{
-			seen.Clear();
-			seenFrame = Time.frameCount;
-		}
-		if (!seen.TryGetValue(name, out bool visible))
-			seen[name] = visible = Object.FindObjectsOfType(typeof(ETCButton)).Any(b => ((ETCButton)b).gameObject.name == name && ((ETCButton)b).enabled);
-		return visible;
-	}
+	public static bool OnScreen(string name) => Object.FindObjectsOfType(typeof(ETCButton)).Any(b => ((ETCButton)b).gameObject.name == name && ((ETCButton)b).enabled);
 
 	static bool Held(string name, bool firstFrame) => holds.TryGetValue(name, out var hold) && Time.frameCount >= hold.first && Time.frameCount <= (firstFrame ? hold.first : hold.last) && OnScreen(name);
 
@@ -60,7 +48,6 @@ public static class ETCInput
 	internal static void Clear()
 	{
 		holds.Clear();
-		seen.Clear();
 	}
 }
 

@@ -145,6 +145,7 @@ public class JobTests
 		Assert.True(!Shown("Game Over") && Shown("Replay Button"));
 		play.Run("press Store Button");
 		Assert.True(Shown("Store UI") && !Shown("Leaderboard UI"));
+		Assert.Contains("Store Button is not on screen", play.Run("press Store Button"));
 		play.Run("press Store Leaderboard Button");
 		Assert.True(!Shown("Store UI") && Shown("Leaderboard UI"));
 		play.Run("press End Settings Button");
