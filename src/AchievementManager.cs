@@ -58,10 +58,13 @@ public class AchievementManager : MonoBehaviour {
 
 		print("opening file");
 		TextAsset theReader = Resources.Load ("achievements") as TextAsset;
+		// The file that OnDestroy writes holds the saved progress, so it is read in place of the
+		// shipped asset once it exists.
+		string filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "achievements.txt");
 		
 		// Blank lines are skipped. Every other line needs five tab-separated fields. A short line
 		// or a non-numeric progress or goal throws, and the lines after it are not loaded.
-		string[] lines = theReader.text.Split("\n"[0]);
+		string[] lines = (File.Exists(filePath) ? File.ReadAllText(filePath) : theReader.text).Split("\n"[0]);
 		foreach(string l in lines)
 		{
 			if (l.Trim().Length == 0)
@@ -145,6 +148,7 @@ public class AchievementManager : MonoBehaviour {
 			if (ach.id == id && !ach.isCompleted())
 			{
 				ach.progress = 0;
+				ach.diff = 0;
 				ach.submitted = false;
 				GooglePlayManager.Instance.ResetAchievement(ach.name);
 				

@@ -29,7 +29,8 @@ public class Bullet : MonoBehaviour
 		// must agree.
 		if (col.tag == "Enemy")
 		{
-			// exploded stops more triggers during the 0.05 s wait from starting another explosion.
+			// exploded stops more triggers during the 0.05 s wait from starting another explosion;
+			// the enemies they touch take their hit from Explode alone.
 			if (explosive && !exploded)
 			{
 				exploded = true;
@@ -48,7 +49,7 @@ public class Bullet : MonoBehaviour
 				StartCoroutine (Explode (enemyColliders));
 				body2D.velocity = Vector2.zero;
 			}
-			else
+			else if (!explosive)
 			{
 				Character other = col.GetComponent<Character>();
 				if (other != null)

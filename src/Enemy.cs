@@ -82,10 +82,12 @@ public class Enemy : Character{
     public override void TakeHit()
     {
         // Set before base.TakeHit so Update stops moving until EndDamage runs. Clearing
-        // isAttacking afterwards cancels an attack in progress.
+        // isAttacking afterwards cancels an attack in progress, and the state leaves ATTACKING so
+        // the next attack can start.
         takingDamage = true;
         base.TakeHit();
         isAttacking = false;
+        enemyAnimationState = (int)AnimState.TAKING_DAMAGE;
     }
 
 	void Update () {

@@ -89,8 +89,10 @@ public class GiantEnemy : Character
     {
         takingDamage = true;
         base.TakeHit();
-        // Being hit cancels an attack in progress, so EndAttack may never fire for it.
+        // Being hit cancels an attack in progress, so EndAttack may never fire for it; the state
+        // leaves 4 so the next attack can start.
         isAttacking = false;
+        enemyAnimationState = 2;
     }
 
     private void Update()

@@ -54,17 +54,13 @@ public class GooglePlay : MonoBehaviour {
 			text+= acc + "\n";
 		}
 		
-		// The YES choice signs in with the first listed account, so this needs at least one
-		// account in the list.
+		// The YES choice signs in with the first listed account, when there is one.
 		AndroidDialog dialog = AndroidDialog.Create("Accounts Loaded", text, "Sign With Fitst one", "Do Nothing");
 		dialog.ActionComplete += SighDialogComplete;
 	}
 
-	/// <summary>
-	/// Indexing [0] assumes the device account list is not empty.
-	/// </summary>
 	void SighDialogComplete (AndroidDialogResult res) {
-		if(res == AndroidDialogResult.YES) {
+		if(res == AndroidDialogResult.YES && SA_Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList.Count > 0) {
 			SA_Singleton<GooglePlayConnection>.Instance.Connect(SA_Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList[0]);
 		}
 	}

@@ -49,7 +49,8 @@ public class Gun : MonoBehaviour {
         {
             errorSource.Play();
         }
-        if (ETCInput.GetButtonDown("Spec Ammo Button"))
+        // Special rounds load only once the last ones are spent.
+        if (ETCInput.GetButtonDown("Spec Ammo Button") && specAmmo == 0)
         {
             // If both upgrades are owned, this block runs first and the explosive block then
             // overwrites it, so explosive rounds win with both flags set.

@@ -101,11 +101,13 @@ public class MenuScriptRefactor : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gesture is unused, so Start can call this with null. The gameUI check guards the touch
-	/// handler, which stays subscribed.
+	/// Gesture is unused, so Start can call this with null. The touch handler unhooks itself, so
+	/// a later tap on the end or settings screen does not start play again.
 	/// </summary>
 	void StartGame(Gesture _gesture)
 	{
+		EasyTouch.On_TouchDown -= StartGame;
+
 		if (gameUI != null) {
 			gameUI.SetActive (true);
 			enemyManager.SetActive (true);
@@ -212,6 +214,7 @@ public class MenuScriptRefactor : MonoBehaviour
 					variables.tutorial = false;
 				}
 
+				EasyTouch.On_TouchUp -= NextTutorial;
 				variables.playOnLoad = true;
 				Application.LoadLevel (0);
 			}

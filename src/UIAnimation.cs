@@ -34,6 +34,12 @@ public class UIAnimation : MonoBehaviour
         }
     }
     
+    // Deactivation stops SingleAnimation, so the flag is reset here for the next activation.
+    void OnDisable()
+    {
+        animationStarted = false;
+    }
+
     void AdvanceFrame()
     {
         //move to the next frame

@@ -141,8 +141,8 @@ public class JobTests
 		using Play play = Veteran();
 		play.Run("tap", "press Pause Button", "press Menu Pause Button", "wait 0.1");
 		Assert.True(Shown("Game Over") && !Shown("Replay Button") && !Shown("Game UI"));
-		play.Run("wait 2.1");
-		Assert.True(!Shown("Game Over") && Shown("Replay Button"));
+		play.Run("wait 2.1", "tap");
+		Assert.True(!Shown("Game Over") && Shown("Replay Button") && !Shown("Game UI"));
 		play.Run("press Store Button");
 		Assert.True(Shown("Store UI") && !Shown("Leaderboard UI"));
 		Assert.Contains("Store Button is not on screen", play.Run("press Store Button"));
@@ -234,6 +234,8 @@ public class JobTests
 		play.Run("wait 0.5", "press A Button");
 		Assert.Equal("9", Text("Ammo Text"));
 		Assert.True(All("Bullet(Clone)").Last().GetComponent<Bullet>().piercing);
+		Assert.DoesNotContain("sound: upgrade", play.Run("press Spec Ammo Button"));
+		Assert.Equal("9", Text("Ammo Text"));
 
 		play.Relaunch();
 		play.Run("tap");
@@ -258,7 +260,7 @@ public class JobTests
 		play.Run("tap", "press Spec Ammo Button");
 		enemies = new[] { Spawn<Enemy>(0, 20), Spawn<Enemy>(0, 30), Spawn<Enemy>(0, 45) };
 		play.Run("press A Button", "wait 0.3");
-		Assert.True(enemies[0].health < 2 && enemies[1].health < 2 && enemies[2].health == 2);
+		Assert.Equal(new[] { 1, 1, 2 }, enemies.Select(e => e.health));
 		Assert.Single(All("Bullet Explosion(Clone)"));
 	}
 
@@ -281,6 +283,17 @@ public class JobTests
 		Assert.Equal(5, Find<ScoreManager>("Score Manager").currentScore);
 		play.Run("wait 0.6");
 		Assert.True(enemy == null);
+
+		foreach (var (kind, dx, attacking, hurt) in new[] { (0, 20, "wait 1.9", 1), (2, -12, "wait 1.2", 2) })
+		{
+			play.Relaunch();
+			play.Run("tap");
+			Character attacker = Spawn<Character>(kind, dx);
+			play.Run(attacking);
+			attacker.TakeHit();
+			play.Run("wait 2.5");
+			Assert.Equal(4 - hurt, Player.health);
+		}
 	}
 
 	[Fact]
@@ -364,6 +377,8 @@ public class JobTests
 		play.Relaunch();
 		Assert.Contains("NUMACH02\t2\t10\tFalse\tKnife Apprentice", File.ReadAllLines(play.AchievementFile));
 		Assert.Contains("ONEACH02\t1\t1\tTrue\tGrenadier", File.ReadAllLines(play.AchievementFile));
+		Find<AchievementManager>("Achievement Manager(Clone)").Progress("NUMACH02", 1);
+		Assert.Contains("3 NUMACH02", Host.Log);
 	}
 
 	[Fact]

@@ -60,10 +60,13 @@ public class RuleTests
 		Assert.Equal(new[] { "logo 0", "logo 1", "logo 2", "logo 3" }, frames.Distinct().OrderBy(f => f));
 		Assert.True(frames.Count(f => f == "logo 0") >= 2);
 
-		play.Relaunch(("Gold", 10));
+		play.Relaunch(("Gold", 20));
 		play.Run("press Menu Store Button", "press Grenade", "wait 0.2");
 		Assert.True(Shown("Bought"));
 		play.Run("wait 0.4");
+		Assert.False(Shown("Bought"));
+
+		play.Run("press Grenade", "press Menu Store Button", "press Menu Store Button", "wait 0.6");
 		Assert.False(Shown("Bought"));
 	}
 

@@ -224,6 +224,20 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// OnDisable for each enabled script of an active object that is being deactivated, and of
+		/// its active children.
+		/// </summary>
+		internal static void Disable(GameObject go)
+		{
+			if (go.destroyed || !go.activeInHierarchy)
+				return;
+			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled).ToList())
+				Call(b, "OnDisable");
+			foreach (Transform child in go.transform.children.ToList())
+				Disable(child.gameObject);
+		}
+
+		/// <summary>
 		/// Calls a script's message method by name, private ones too, as Unity does; an exception
 		/// is logged and the game goes on.
 		/// </summary>

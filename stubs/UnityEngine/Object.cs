@@ -73,6 +73,8 @@ namespace UnityEngine
 
 		public void SetActive(bool value)
 		{
+			if (!value)
+				Host.Disable(this);
 			active = value;
 			if (value)
 				Host.Wake(this);
