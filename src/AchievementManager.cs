@@ -50,6 +50,8 @@ public class Achievement
 public class AchievementManager : MonoBehaviour {
 	
 	List<Achievement> AchievementList;
+	// The file that OnDestroy writes and the next Start reads back.
+	string filePath;
 
 	public void Start () 
 	{
@@ -58,9 +60,8 @@ public class AchievementManager : MonoBehaviour {
 
 		print("opening file");
 		TextAsset theReader = Resources.Load ("achievements") as TextAsset;
-		// The file that OnDestroy writes holds the saved progress, so it is read in place of the
-		// shipped asset once it exists.
-		string filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "achievements.txt");
+		// The saved progress is read in place of the shipped asset once the file exists.
+		filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "achievements.txt");
 		
 		// Blank lines are skipped. Every other line needs five tab-separated fields. A short line
 		// or a non-numeric progress or goal throws, and the lines after it are not loaded.
@@ -161,7 +162,6 @@ public class AchievementManager : MonoBehaviour {
 	public void OnDestroy()
 	{
 		Connect();
-		string filePath = System.IO.Path.Combine(Application.streamingAssetsPath, "achievements.txt");
 		print("overwriting file");
 		StreamWriter theWriter = new StreamWriter(filePath);
 		foreach(Achievement ach in AchievementList)
