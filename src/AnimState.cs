@@ -1,6 +1,5 @@
 /// <summary>
-/// Values of the animators' "AnimState" parameter; some scripts pass the same values as plain
-/// numbers.
+/// Values of the animators' "AnimState" parameter.
 /// </summary>
 public enum AnimState
 {

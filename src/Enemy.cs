@@ -39,7 +39,7 @@ public class Enemy : Character{
         GameObject scoreManager = GameObject.Find("Score Manager");
         score = scoreManager.GetComponent<ScoreManager>();
 
-        enemyAnimationState = 0;
+        enemyAnimationState = (int)AnimState.IDLE;
         ChangeAnimationState(enemyAnimationState);
         // velocity holds the next position, not a speed. Its y and z come from the spawn point and
         // never change.
@@ -55,7 +55,7 @@ public class Enemy : Character{
     public void EndAttack()
     {
         isAttacking = false;
-        enemyAnimationState = 0;
+        enemyAnimationState = (int)AnimState.IDLE;
         ChangeAnimationState((int)AnimState.IDLE);
     }
 

@@ -41,7 +41,7 @@ public class FastEnemy : Character
         collider2d = GetComponent<BoxCollider2D>();
         GameObject scoreObject = GameObject.Find("Score Manager");
         score = scoreObject.GetComponent<ScoreManager>();
-        enemyAnimationState = 1;
+        enemyAnimationState = (int)AnimState.WALKING;
         ChangeAnimationState(enemyAnimationState);
         // Only x is rewritten each frame, so y and z keep their spawn values.
         velocity = transform.position;
@@ -139,8 +139,8 @@ public class FastEnemy : Character
             }
 
 
-            enemyAnimationState = 3;
-            ChangeAnimationState(3);
+            enemyAnimationState = (int)AnimState.DIEING;
+            ChangeAnimationState((int)AnimState.DIEING);
         }
     }
 

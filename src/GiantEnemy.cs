@@ -36,7 +36,7 @@ public class GiantEnemy : Character
         collider2d = GetComponent<BoxCollider2D>();
         GameObject scoreObject = GameObject.Find("Score Manager");
         score = scoreObject.GetComponent<ScoreManager>();
-        enemyAnimationState = 0;
+        enemyAnimationState = (int)AnimState.IDLE;
         ChangeAnimationState(enemyAnimationState);
         velocity = transform.position;
         facingRight = true;
@@ -52,8 +52,8 @@ public class GiantEnemy : Character
     public void EndAttack()
     {
         isAttacking = false;
-        enemyAnimationState = 0;
-        ChangeAnimationState(0);
+        enemyAnimationState = (int)AnimState.IDLE;
+        ChangeAnimationState((int)AnimState.IDLE);
     }
 
     /// <summary>
@@ -90,9 +90,9 @@ public class GiantEnemy : Character
         takingDamage = true;
         base.TakeHit();
         // Being hit cancels an attack in progress, so EndAttack may never fire for it; the state
-        // leaves 4 so the next attack can start.
+        // leaves ATTACKING so the next attack can start.
         isAttacking = false;
-        enemyAnimationState = 2;
+        enemyAnimationState = (int)AnimState.TAKING_DAMAGE;
     }
 
     private void Update()
@@ -103,10 +103,10 @@ public class GiantEnemy : Character
             // at most 40, walks left from 60 up, and inside 40 to 60 it stands and attacks.
             if (player.transform.position.x - attackDistance >= transform.position.x)
             {
-                if (enemyAnimationState != 1)
+                if (enemyAnimationState != (int)AnimState.WALKING)
                 {
-                    enemyAnimationState = 1;
-                    ChangeAnimationState(1);
+                    enemyAnimationState = (int)AnimState.WALKING;
+                    ChangeAnimationState((int)AnimState.WALKING);
                 }
 
                 if (!facingRight)
@@ -119,10 +119,10 @@ public class GiantEnemy : Character
             }
             else if (player.transform.position.x + attackDistance <= transform.position.x)
             {
-                if (enemyAnimationState != 1)
+                if (enemyAnimationState != (int)AnimState.WALKING)
                 {
-                    enemyAnimationState = 1;
-                    ChangeAnimationState(1);
+                    enemyAnimationState = (int)AnimState.WALKING;
+                    ChangeAnimationState((int)AnimState.WALKING);
                 }
 
                 if (facingRight)
@@ -136,11 +136,11 @@ public class GiantEnemy : Character
             else if (canAttack && !playerScript.knifing)
             {
                 velocity.x = transform.position.x;
-                if (enemyAnimationState != 4)
+                if (enemyAnimationState != (int)AnimState.ATTACKING)
                 {
                     isAttacking = true;
-                    enemyAnimationState = 4;
-                    ChangeAnimationState(4);
+                    enemyAnimationState = (int)AnimState.ATTACKING;
+                    ChangeAnimationState((int)AnimState.ATTACKING);
                 }
 
                 canAttack = false;
@@ -165,8 +165,8 @@ public class GiantEnemy : Character
             }
 
 
-            enemyAnimationState = 3;
-            ChangeAnimationState(3);
+            enemyAnimationState = (int)AnimState.DIEING;
+            ChangeAnimationState((int)AnimState.DIEING);
         }
     }
 

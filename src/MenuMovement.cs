@@ -14,7 +14,7 @@ public class MenuMovement : MonoBehaviour
     {
         position = transform.position;
         animator = GetComponent<Animator>();
-        animator.SetInteger("AnimState", 1);
+        animator.SetInteger("AnimState", (int)AnimState.WALKING);
     }
 
     void Update()

@@ -43,8 +43,8 @@ public class PlayerMovement : MonoBehaviour
 
     public void SetIdleAnimation()
     {
-        playerAnimationState = 0;
-        controller.ChangeAnimationState(0);
+        playerAnimationState = (int)AnimState.IDLE;
+        controller.ChangeAnimationState((int)AnimState.IDLE);
     }
 
     void Start()
@@ -98,10 +98,10 @@ public class PlayerMovement : MonoBehaviour
             {
                 if (ETCInput.GetButtonValue("Right Button") != 0)
                 {
-                    if (playerAnimationState != 1)
+                    if (playerAnimationState != (int)AnimState.WALKING)
                     {
-                        playerAnimationState = 1;
-                        controller.ChangeAnimationState(1);
+                        playerAnimationState = (int)AnimState.WALKING;
+                        controller.ChangeAnimationState((int)AnimState.WALKING);
                     }
 
                     if (!controller.facingRight)
@@ -114,10 +114,10 @@ public class PlayerMovement : MonoBehaviour
                 }
                 else if (ETCInput.GetButtonValue("Left Button") != 0)
                 {
-                    if (playerAnimationState != 1)
+                    if (playerAnimationState != (int)AnimState.WALKING)
                     {
-                        playerAnimationState = 1;
-                        controller.ChangeAnimationState(1);
+                        playerAnimationState = (int)AnimState.WALKING;
+                        controller.ChangeAnimationState((int)AnimState.WALKING);
                     }
 
                     if (controller.facingRight)
@@ -131,10 +131,10 @@ public class PlayerMovement : MonoBehaviour
                 else
                 {
                     velocity.x = transform.position.x;
-                    if (playerAnimationState != 0)
+                    if (playerAnimationState != (int)AnimState.IDLE)
                     {
-                        playerAnimationState = 0;
-                        controller.ChangeAnimationState(0);
+                        playerAnimationState = (int)AnimState.IDLE;
+                        controller.ChangeAnimationState((int)AnimState.IDLE);
                     }
                 }
 
@@ -183,8 +183,8 @@ public class PlayerMovement : MonoBehaviour
                         canKnife = false;
                         startKnife = true;
  
-                        playerAnimationState = 4;
-                        controller.ChangeAnimationState(4);
+                        playerAnimationState = (int)AnimState.ATTACKING;
+                        controller.ChangeAnimationState((int)AnimState.ATTACKING);
                     }
                     else
                     {
@@ -225,10 +225,10 @@ public class PlayerMovement : MonoBehaviour
         }
         else
         {
-            if (playerAnimationState != 3)
+            if (playerAnimationState != (int)AnimState.DIEING)
             {
-                playerAnimationState = 3;
-                controller.ChangeAnimationState(3);
+                playerAnimationState = (int)AnimState.DIEING;
+                controller.ChangeAnimationState((int)AnimState.DIEING);
             }
         }
     }
