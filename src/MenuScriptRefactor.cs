@@ -63,9 +63,9 @@ public class MenuScriptRefactor : MonoBehaviour
 
 	/// <summary>
 	/// Gold prices for piercing rounds, explosive rounds and one grenade, in that order.
-	/// tempGrenades caches the last shown grenade count so the label is only rewritten on change.
+	/// shownGrenades caches the last shown grenade count so the label is only rewritten on change.
 	/// </summary>
-	int goldCost1 = 15, goldCost2 = 15, goldCost3 = 10, tempGrenades;
+	int piercingRoundsCost = 15, explosiveRoundsCost = 15, grenadeCost = 10, shownGrenades;
 
 	bool tapable;
 	int tutorialState;
@@ -270,7 +270,7 @@ public class MenuScriptRefactor : MonoBehaviour
 		explosiveBought = explodingRoundsButton.transform.GetChild (0).gameObject;
 		grenadeBought = grenadeButton.transform.GetChild (0).gameObject;
 
-		tempGrenades = controller.grenades;
+		shownGrenades = controller.grenades;
 
 		ach = GameObject.Find ("Achievement Manager(Clone)").GetComponent<AchievementManager> ();
 
@@ -306,9 +306,9 @@ public class MenuScriptRefactor : MonoBehaviour
 	void Update()
 	{
 		//Store Stuff
-		if (tempGrenades != controller.grenades) {
+		if (shownGrenades != controller.grenades) {
 			grenadeText.text = controller.grenades.ToString () + "/3";
-			tempGrenades = controller.grenades;
+			shownGrenades = controller.grenades;
 		}
 
 		if (ETCInput.GetButtonDown ("Menu Settings Button")) {
@@ -483,12 +483,12 @@ public class MenuScriptRefactor : MonoBehaviour
 		if (ETCInput.GetButtonDown ("Piercing Rounds")) {
 			// Both round types need neither to be owned, so they are mutually exclusive. Purchases
 			// are saved at once under separate PlayerPrefs keys.
-			if(controller.gold >= goldCost1 && !controller.hasPiercingRounds && !controller.hasExplosiveRounds)
+			if(controller.gold >= piercingRoundsCost && !controller.hasPiercingRounds && !controller.hasExplosiveRounds)
 			{
 				ach.Progress("ONEACH03", 1);
 
 				controller.hasPiercingRounds = true;
-				controller.gold -= goldCost1;
+				controller.gold -= piercingRoundsCost;
 
 				menuGoldText.text = controller.gold.ToString();
 
@@ -509,7 +509,7 @@ public class MenuScriptRefactor : MonoBehaviour
 					StartCoroutine(DisableMessage(ownToMuch));
 				}
 
-				if(controller.gold < goldCost1)
+				if(controller.gold < piercingRoundsCost)
 				{
 					notEnoughGold.SetActive(true);
 					StartCoroutine(DisableMessage(notEnoughGold));
@@ -518,12 +518,12 @@ public class MenuScriptRefactor : MonoBehaviour
 		}
 
 		if (ETCInput.GetButtonDown ("Explosive Rounds")) {
-			if(controller.gold >= goldCost2 && !controller.hasPiercingRounds && !controller.hasExplosiveRounds)
+			if(controller.gold >= explosiveRoundsCost && !controller.hasPiercingRounds && !controller.hasExplosiveRounds)
 			{
 				ach.Progress("ONEACH04", 1);
 
 				controller.hasExplosiveRounds = true;
-				controller.gold -= goldCost2;
+				controller.gold -= explosiveRoundsCost;
 				
 				menuGoldText.text = controller.gold.ToString();
 				
@@ -536,7 +536,7 @@ public class MenuScriptRefactor : MonoBehaviour
 
 				source.PlayOneShot(storeSound);
 			} else {
-				if(controller.gold < goldCost2)
+				if(controller.gold < explosiveRoundsCost)
 				{
 					notEnoughGold.SetActive(true);
 					StartCoroutine(DisableMessage(notEnoughGold));
@@ -553,12 +553,12 @@ public class MenuScriptRefactor : MonoBehaviour
 		if (ETCInput.GetButtonDown ("Grenade")) {
 			// The grenade text shows a fixed "/3" while the limit comes from maxGrenades; both
 			// must change together.
-			if(controller.gold >= goldCost3 && controller.grenades < controller.maxGrenades)
+			if(controller.gold >= grenadeCost && controller.grenades < controller.maxGrenades)
 			{
 				ach.Progress("ONEACH02", 1);
 
 				controller.grenades ++;
-				controller.gold -= goldCost3;
+				controller.gold -= grenadeCost;
 				
 				menuGoldText.text = controller.gold.ToString();
 				grenadeText.text = controller.grenades.ToString() + "/3";
@@ -572,7 +572,7 @@ public class MenuScriptRefactor : MonoBehaviour
 
 				source.PlayOneShot(storeSound);
 			} else {
-				if(controller.gold < goldCost3)
+				if(controller.gold < grenadeCost)
 				{
 					notEnoughGold.SetActive(true);
 					StartCoroutine(DisableMessage(notEnoughGold));
