@@ -21,13 +21,13 @@ public class Achievement
 	/// <summary>
 	/// Arguments are in file column order: id, progress, goal, submitted, name.
 	/// </summary>
-	public Achievement(string a, int b, int c, bool d, string f)
+	public Achievement(string id, int progress, int goal, bool submitted, string name)
 	{
-		id = a;
-		progress = b;
-		goal = c;
-		submitted = d;
-		name = f;
+		this.id = id;
+		this.progress = progress;
+		this.goal = goal;
+		this.submitted = submitted;
+		this.name = name;
 		diff = progress;
 	}
 	
