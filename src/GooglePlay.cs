@@ -56,10 +56,10 @@ public class GooglePlay : MonoBehaviour {
 		
 		// The YES choice signs in with the first listed account, when there is one.
 		AndroidDialog dialog = AndroidDialog.Create("Accounts Loaded", text, "Sign With Fitst one", "Do Nothing");
-		dialog.ActionComplete += SighDialogComplete;
+		dialog.ActionComplete += SignDialogComplete;
 	}
 
-	void SighDialogComplete (AndroidDialogResult res) {
+	void SignDialogComplete (AndroidDialogResult res) {
 		if(res == AndroidDialogResult.YES && SA_Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList.Count > 0) {
 			SA_Singleton<GooglePlayConnection>.Instance.Connect(SA_Singleton<GooglePlayManager>.Instance.deviceGoogleAccountList[0]);
 		}
