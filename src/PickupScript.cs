@@ -9,7 +9,7 @@ public class PickupScript : MonoBehaviour
     public float solidSeconds = 1;
 
     Color color;
-    SpriteRenderer text;
+    SpriteRenderer spriteRenderer;
 
     bool fadingOut;
     Vector2 position;
@@ -18,7 +18,7 @@ public class PickupScript : MonoBehaviour
     {
         position = transform.position;
         color = Color.white;
-        text = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
         fadingOut = false;
         StartCoroutine(SolidColor());
     }
@@ -40,7 +40,7 @@ public class PickupScript : MonoBehaviour
     void FadeOut()
     {
         color.a -= fadeSpeed;
-        text.color = color;
+        spriteRenderer.color = color;
     }
     IEnumerator SolidColor()
     {
