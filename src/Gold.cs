@@ -6,11 +6,11 @@ public class Gold : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col)
     {
         // Only the PlayerController's collider collects gold; the popup spawns where the coin was.
-        PlayerController goldAdd = col.GetComponent<PlayerController>();
-        if (goldAdd != null)
+        PlayerController player = col.GetComponent<PlayerController>();
+        if (player != null)
         {
             Instantiate(goldUpPrefab, transform.position, Quaternion.identity);
-            goldAdd.PickupGold();
+            player.PickupGold();
             Destroy(gameObject);
         }
     }
